@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CompanionMovement : BasicMovement
+{
+	void Start()
+	{
+
+	}
+
+	void Update()
+	{
+
+	}
+}
