@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum ProceduralPathType { Circle, Random, Approach, Follow };
+
 public class BasicMovement : MonoBehaviour
 {
 	[Header("Movement Properties")]
@@ -258,7 +260,7 @@ public class BasicMovement : MonoBehaviour
 		else
 		{
 			// Loop around if is allowed and path type is random
-			if (shouldLoop)
+			if (shouldLoop && loopPath)
 			{
 				nextPathID = 0;
 				if (pathType == ProceduralPathType.Random)
