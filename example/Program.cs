@@ -10,11 +10,11 @@ public static class Program
 {
 	const float frameLength = 1 / 30f;
 	static List<GameObject> scene = new List<GameObject>();
-	static List<BurstMovement> jetting = new List<BurstMovement>();
 	static GameEventManager manager;
 
 	public static void Main()
 	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		BuildScene();
 		Print();
 		string line;
@@ -37,7 +37,7 @@ public static class Program
 		switch (words.Length > 0 ? words[0] : "")
 		{
 			case "axis":
-				Input.SetAxis(words[1], Number(words[2]));
+				Input.SetAxis(words[1], float.Parse(words[2]));
 				break;
 			case "hold":
 				Input.SetButton(words[1], true);
@@ -51,7 +51,7 @@ public static class Program
 				Input.SetButton(words[1], false);
 				break;
 			case "mouse":
-				Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);
+				Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0);
 				break;
 			case "pause":
 				manager.Pause();
@@ -71,24 +71,19 @@ public static class Program
 		}
 	}
 
-	static float Number(string word)
-	{
-		return float.Parse(word, CultureInfo.InvariantCulture);
-	}
-
 	// A BurstMovement's "Move" clip calls Jet() as an animation event; clips are not played, so this does
 	public static void Play(int frames)
 	{
 		for (int i = 0; i < frames; i++)
 		{
 			Engine.Play(1, frameLength);
-			foreach (BurstMovement creature in jetting)
+			foreach (GameObject o in scene)
 			{
-				Animator animator = creature.GetComponent<Animator>();
-				if (animator.GetBool("Move"))
+				Animator animator = o.GetComponent<Animator>();
+				if (o.GetComponent<BurstMovement>() && animator.GetBool("Move"))
 				{
 					animator.ResetTrigger("Move");
-					creature.Jet();
+					o.GetComponent<BurstMovement>().Jet();
 				}
 			}
 		}
@@ -116,7 +111,6 @@ public static class Program
 	{
 		Engine.Clear();
 		scene.Clear();
-		jetting.Clear();
 		Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 
 		GameObject player = Make("Player", 0, 5, 0);
@@ -158,7 +152,6 @@ public static class Program
 		BurstMovement squid = Creature<BurstMovement>("Squid", 0, 0, 0);
 		squid.burstDuration = 2;
 		squid.Initialize(reef, ProceduralPathType.Circle, 7, 5, 5, 360, true, noPath);
-		jetting.Add(squid);
 		BasicMovement seahorse = Creature<BasicMovement>("Seahorse", 3, 3, 8);
 		seahorse.Initialize(seahorse.transform.position, ProceduralPathType.Follow, 3, 3, 3, 360, true, noPath);
 		seahorse.SetFollowTarget(player);
@@ -186,19 +179,19 @@ public static class Program
 			Animator animator = o.GetComponent<Animator>();
 			if (animator)
 			{
-				line += string.Format(CultureInfo.InvariantCulture, " speed {0:F2}", animator.GetFloat("Speed"));
+				line += string.Format(" speed {0:F2}", animator.GetFloat("Speed"));
 			}
 			Vector3 pixel = view.WorldToScreenPoint(o.transform.position);
 			if (o.GetComponent<Collider>() && pixel.z > 0 && pixel.x >= 0 && pixel.x <= Screen.width && pixel.y >= 0 && pixel.y <= Screen.height)
 			{
-				line += string.Format(CultureInfo.InvariantCulture, " on screen at {0:F0} {1:F0}", pixel.x, pixel.y);
+				line += string.Format(" on screen at {0:F0} {1:F0}", pixel.x, pixel.y);
 			}
 			Console.WriteLine(line);
 		}
-		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Sunlight intensity {0:F2}, water offset {1}, time scale {2}{3}",
+		Console.WriteLine("Sunlight intensity {0:F2}, water offset {1}, time scale {2}{3}",
 			GameObject.Find("Sunlight").GetComponent<Light>().intensity,
 			GameObject.Find("Water").GetComponent<MeshRenderer>().material.GetTextureOffset("_MainTex"), Time.timeScale,
-			GameObject.Find("MainMenu") ? ", main menu shown" : ""));
+			GameObject.Find("MainMenu") ? ", main menu shown" : "");
 		if (GameEventManager.currentEvent)
 		{
 			Console.WriteLine("Event {0} ({1}, {2})", GameEventManager.currentEvent.name, GameEventManager.currentEvent.eventType, GameEventManager.eventState);
@@ -219,7 +212,7 @@ public static class Program
 		{
 			Gizmos.lines.Clear();
 			selected.SendMessage("OnDrawGizmosSelected");
-			Console.WriteLine("Selected {0}: {1} gizmo lines in {2}", selected.name, Gizmos.lines.Count, Gizmos.color);
+			Console.WriteLine("Selected {0}: {1} gizmo lines", selected.name, Gizmos.lines.Count);
 		}
 	}
 }

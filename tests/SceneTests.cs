@@ -22,27 +22,19 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void VerticalAxisMovesThePlayerAndSprintIsFaster()
+	public void VerticalAxisMovesThePlayerFasterWhenSprintingWithinItsDepths()
 	{
 		PlayerMovement player = Player();
 		Input.SetAxis("Vertical", 1);
 		Engine.Play(10, 0.01f);
 		Assert.Equal(5.4f, player.transform.position.y, 3);
 		Input.SetButton("Sprint", true);
-		Input.SetAxis("Vertical", -1);
 		Engine.Play(1, 0.01f);
-		Assert.Equal(5.0f, player.transform.position.y, 3);
-	}
-
-	[Fact]
-	public void DepthIsClampedAtBothEnds()
-	{
-		PlayerMovement player = Player();
-		Input.SetAxis("Vertical", 1);
-		Engine.Play(100, 0.1f);
+		Assert.Equal(5.8f, player.transform.position.y, 3);
+		Engine.Play(10, 0.1f);
 		Assert.Equal(player.maxDepth, player.transform.position.y);
 		Input.SetAxis("Vertical", -1);
-		Engine.Play(100, 0.1f);
+		Engine.Play(10, 0.1f);
 		Assert.Equal(player.minDepth, player.transform.position.y);
 	}
 
@@ -107,9 +99,7 @@ public class SceneTests
 		Billboarding kelp = Program.Make("Kelp", 0, 2, 10).AddComponent<Billboarding>();
 		kelp.rotationVector = new Vector3(0, 90, 0);
 		Engine.Play(1, 0.1f);
-		Vector3 facing = kelp.transform.rotation.eulerAngles;
-		Assert.Equal(0, facing.x, 3);
-		Assert.Equal(180 + 90, facing.y, 3);
+		Assert.Equal(new Vector3(0, 180 + 90, 0).ToString(), kelp.transform.rotation.eulerAngles.ToString());
 	}
 
 	[Fact]

@@ -210,26 +210,15 @@ namespace UnityEngine
 		}
 	}
 
-	// keeps the lines drawn, for the start and the tests to read
+	// keeps the lines drawn, from and to, for the start and the tests to read
 	public static class Gizmos
 	{
-		public struct Line
-		{
-			public Vector3 from;
-			public Vector3 to;
-			public Color color;
-		}
-
-		public static Color color = Color.white;
-		public static List<Line> lines = new List<Line>();
+		public static Color color;
+		public static List<Vector3[]> lines = new List<Vector3[]>();
 
 		public static void DrawLine(Vector3 from, Vector3 to)
 		{
-			Line line = new Line();
-			line.from = from;
-			line.to = to;
-			line.color = color;
-			lines.Add(line);
+			lines.Add(new[] { from, to });
 		}
 	}
 
