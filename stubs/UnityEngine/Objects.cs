@@ -123,7 +123,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	// world position and rotation; the parent is only a reference (no local space)
 	public class Transform : Component
@@ -136,7 +136,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
-			position += relativeTo == Space.World ? translation : rotation * translation;
+			position += translation;
 		}
 
 		public void LookAt(Vector3 worldPosition)
