@@ -57,8 +57,9 @@ public class GameTests
 					Press("Fire1");
 					break;
 				default:
-					// nothing selected, then a wrong creature, then the right one
+					// the menu, nothing selected, then a wrong creature, then the right one
 					GameEventManager.SetCurrentSelectedObject(string.Empty, null);
+					Press("Menu");
 					Press("Fire2");
 					Assert.Equal(current.instructions, guide.speechText.text);
 					GameEventManager.TargetSelection(GameObject.Find("Squid").transform);

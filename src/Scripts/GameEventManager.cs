@@ -265,7 +265,7 @@ public class GameEventManager : MonoBehaviour
 			switch (eventState)
 			{
 				case EventState.Active:
-					if (!charInteract.speaking)
+					if (currentEvent.eventType == GameEventType.OpenHUD && !charInteract.speaking)
 					{
 						CorrectChoice();
 					}
