@@ -229,9 +229,9 @@ public class BasicMovement : MonoBehaviour
 		path.Clear();
 		for (; rand <= initialRand + 360; rand += 15)
 		{
-			path.Add(new Vector3(origin.x + Mathf.Cos(rand * 0.01745329252f) * circleRadius,
+			path.Add(new Vector3(origin.x + Mathf.Cos(rand * Mathf.Deg2Rad) * circleRadius,
 					circleHeight,
-					origin.z + Mathf.Sin(rand * 0.01745329252f) * circleRadius));
+					origin.z + Mathf.Sin(rand * Mathf.Deg2Rad) * circleRadius));
 		}
 	}
 
@@ -243,9 +243,9 @@ public class BasicMovement : MonoBehaviour
 		for (; rand <= initialRand + 360; rand += 15)
 		{
 			float randCircleRadius = UnityEngine.Random.Range(minCircleRadius, maxCircleRadius);
-			path.Add(new Vector3(origin.x + Mathf.Cos(rand * 0.01745329252f) * randCircleRadius,
+			path.Add(new Vector3(origin.x + Mathf.Cos(rand * Mathf.Deg2Rad) * randCircleRadius,
 					circleHeight,
-					origin.z + Mathf.Sin(rand * 0.01745329252f) * randCircleRadius));
+					origin.z + Mathf.Sin(rand * Mathf.Deg2Rad) * randCircleRadius));
 		}
 	}
 
