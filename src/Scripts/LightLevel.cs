@@ -19,6 +19,6 @@ public class LightLevel : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		sunlight.intensity = Mathf.Clamp(((player.transform.position.y / (maxDepth) + (defaultLightLevel))) * 2, 0, 2);
+		sunlight.intensity = Mathf.Clamp((player.transform.position.y / maxDepth + defaultLightLevel) * 2, 0, 2);
 	}
 }
