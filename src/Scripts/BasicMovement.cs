@@ -307,7 +307,7 @@ public class BasicMovement : MonoBehaviour
 	// By default, this AI just slows down (other behaviours that override this method may not)
 	protected virtual void SlowToStop()
 	{
-		Debug.Log($"{this.gameObject.name}" + "Slowing to stop");
+		Debug.Log(gameObject.name + "Slowing to stop");
 		if (currentSpeed > 0.01)
 		{
 			currentSpeed = Mathf.Lerp(currentSpeed, 0, acceleration);
